@@ -25,6 +25,8 @@ public class Splash : MonoBehaviour {
 		// LevelUp comes after the store because the game world built here may refer to store
 		// items.
 		SoomlaLevelUp.Initialize (GameState.instance.createGameWorld ());
+		IAPAssets.INSTALL_REWARD.Give ();
+		GameState.instance.giveDailyReward ();
 	}
 	
 	// Update is called once per frame
