@@ -1,4 +1,3 @@
-using System;
 using GoogleMobileAds.Common;
 
 namespace GoogleMobileAds.Api
@@ -6,16 +5,9 @@ namespace GoogleMobileAds.Api
     /// <summary>
     /// A banner ad shown at a fixed position on the screen.
     /// </summary>
-    public class BannerView : IAdListener
+    public class BannerView : AdEvents
     {
         private readonly IGoogleMobileAdsBannerClient client;
-
-        public event EventHandler<EventArgs> AdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> AdFailedToLoad;
-        public event EventHandler<EventArgs> AdOpened;
-        public event EventHandler<EventArgs> AdClosing;
-        public event EventHandler<EventArgs> AdClosed;
-        public event EventHandler<EventArgs> AdLeftApplication;
 
         public BannerView(string adUnitId, AdSize adSize, AdPosition position)
         {
@@ -30,28 +22,5 @@ namespace GoogleMobileAds.Api
         public void Hide() { client.HideBannerView(); }
 
         public void Destroy() { client.DestroyBannerView(); }
-
-        private void Raise(EventHandler<EventArgs> handler)
-        {
-            if (handler != null)
-                handler(this, EventArgs.Empty);
-        }
-
-        void IAdListener.FireAdLoaded() { Raise(AdLoaded); }
-
-        void IAdListener.FireAdFailedToLoad(string message)
-        {
-            EventHandler<AdFailedToLoadEventArgs> handler = AdFailedToLoad;
-            if (handler != null)
-                handler(this, new AdFailedToLoadEventArgs { Message = message });
-        }
-
-        void IAdListener.FireAdOpened() { Raise(AdOpened); }
-
-        void IAdListener.FireAdClosing() { Raise(AdClosing); }
-
-        void IAdListener.FireAdClosed() { Raise(AdClosed); }
-
-        void IAdListener.FireAdLeftApplication() { Raise(AdLeftApplication); }
     }
 }
