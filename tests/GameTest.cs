@@ -112,15 +112,21 @@ public abstract class GameTest {
 	}
 
 	/// <summary>
-	/// The Gameplay scene: the manager, and the quiz with its panels, choices A to D and question values 100 to 1500.
+	/// The Gameplay scene: the manager, and the quiz with its panels (one purchase prompt), choices A to D, question
+	/// values 100 to 1500, the bad guys hidden until a level shows one.
 	/// </summary>
 	protected static QAController Gameplay() {
 		GameObject root = Root();
-		Manager(root);
+		GameManager gm = Manager(root);
 		QAController qa = Add<QAController>(root, q => {
 			q.choices = Enumerable.Range(1, 4).Select(i => Add<Choice>(root, c => c.choice = i)).ToArray();
 			q.questionCoins = Enumerable.Range(1, 15).Select(i => i * 100).ToArray();
+			q.coinBoostPanel = Add<CoinBoostPanel>(root, null, false).gameObject;
+			q.bgBuilding = Child(root, "bgBuilding");
+			q.badGuy = Add<Image>(root, null, false);
+			q.cnyBadGuy = Add<Image>(root, null, false);
 		});
+		qa.callPanel.prompt = gm.purchasePrompt;
 		Child(qa.resultPanel, "Right");
 		Child(qa.resultPanel, "Wrong");
 		root.SetActive(true);
