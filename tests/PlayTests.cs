@@ -30,4 +30,16 @@ public class PlayTests : GameTest {
 		Assert.True(qa.badGuy.gameObject.activeSelf);
 		Assert.Contains(qa.audioQuestion, AudioManager.instance.defaultAS.played);
 	}
+
+	[Fact]
+	public void EveryLevelOfEveryStageDrawsFifteenQuestions() {
+		QAController qa = Play();
+		foreach (string stage in new[] { "STAGE1", "STAGE2", "CNY2015" }) {
+			for (int level = 1; level <= (stage == "CNY2015" ? 1 : 6); level++) {
+				qa.loadDataFile(stage, level);
+				qa.loadQuestions();
+				for (; qa.currentQ < 15; qa.currentQ++) Assert.Equal(qa.currentQ / 3 + 1, qa.currentQuestion().LEVEL);
+			}
+		}
+	}
 }

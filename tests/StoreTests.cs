@@ -78,6 +78,11 @@ public class StoreTests : GameTest {
 		Assert.Equal(10000, gs.coins);
 		Assert.True(pp.gameObject.activeSelf);
 		Assert.NotNull(Shop(gm));
+		gs.addCoins(9990000);
+		pp.onConfirm();
+		Assert.True(gs.stageOpened("STAGE2"));
+		Assert.Equal(0, gs.coins);
+		Assert.False(pp.gameObject.activeSelf);
 	}
 
 	[Fact]
