@@ -47,7 +47,7 @@ public class LevelButton : MonoBehaviour {
 			}
 		}
 		int record = this.gs.getLevelRecord (this.stage, this.level);
-		whitePig.GetComponentInChildren<Text> ().text = "x" + record;
+		whitePig.GetComponentsInChildren<Text> (true)[0].text = "x" + record;
 
 		// 15 or more correct answers swaps the white icon for the gold one; nothing in this method
 		// swaps it back.

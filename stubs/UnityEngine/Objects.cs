@@ -75,13 +75,20 @@ namespace UnityEngine {
 			return found.Count > 0 ? found[0] : null;
 		}
 
-		internal void Collect<T>(List<T> found) {
-			if (!activeInHierarchy) return;
+		// With includeInactive, hidden objects count too.
+		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component {
+			List<T> found = new List<T>();
+			Collect(found, includeInactive);
+			return found.ToArray();
+		}
+
+		internal void Collect<T>(List<T> found, bool includeInactive = false) {
+			if (!includeInactive && !activeInHierarchy) return;
 			foreach (Component c in components) {
 				if (c is T t) found.Add(t);
 			}
 			foreach (Transform child in transform) {
-				child.gameObject.Collect(found);
+				child.gameObject.Collect(found, includeInactive);
 			}
 		}
 
