@@ -4,6 +4,10 @@ using System.Collections;
 public class PlayerCoinsDisplay : MonoBehaviour {
 	private Vector3 scale;
 
+	void Awake () {
+		scale = GetComponent<RectTransform>().localScale;
+	}
+
 	// Use this for initialization
 	void Start () {
 		GetComponentInChildren<DigitLabel>().updateLabel(GameState.instance.coins);
@@ -34,7 +38,6 @@ public class PlayerCoinsDisplay : MonoBehaviour {
 
 	private IEnumerator run(){
 		var t = GetComponent<RectTransform>();
-		scale = t.localScale;
 		var speed = 0.8f;
 		var s = 1f;
 		while(true){
