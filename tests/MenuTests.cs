@@ -128,10 +128,11 @@ public class MenuTests : GameTest {
 		Assert.Equal(1, Scale(b[2].priceTag));
 		b[1].onClick();
 		Assert.Equal(50000, gm.purchasePrompt.priceLabel.currentValue);
-		// A gold level throws on state updates (whitePig inactive): kept out of them.
-		b[0].gameObject.SetActive(false);
-		gs.setCoins(50000);
-		gs.unlockLevel("STAGE1", 2);
+		gs.setCoins(80000);
+		gm.purchasePrompt.onConfirm();
+		Assert.True(gs.levelOpened("STAGE1", 2));
+		Assert.Equal(30000, gs.coins);
+		Assert.Equal("x15", b[0].whitePig.GetComponent<Text>().text);
 		Assert.False(b[1].priceTag.activeSelf);
 		Assert.True(b[2].GetComponent<Button>().interactable && !b[2].lockPanel.activeSelf);
 		Host.Frame();
@@ -159,9 +160,11 @@ public class MenuTests : GameTest {
 		Host.Frame();
 		Assert.True(Scale(p.gameObject) > 1);
 		Assert.Equal(0, d.currentValue);
+		gs.addCoins(1000);
+		Host.Frame();
 		Host.Run(1);
 		Assert.Equal(1, Scale(p.gameObject));
-		Assert.Equal("1,000", Drawn(d));
+		Assert.Equal("2,000", Drawn(d));
 		Assert.NotSame(v.vipOn, v.GetComponent<Image>().sprite);
 		gs.setVIP(true);
 		Host.Frame();

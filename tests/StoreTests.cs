@@ -1,13 +1,10 @@
 using System.Linq;
-using Soomla;
 using Soomla.Profile;
 using Soomla.Store;
 using UnityEngine;
 using Xunit;
 
 public class StoreTests : GameTest {
-	static string Day(int days) { return System.DateTime.Now.AddDays(days).ToString("yyyyMMdd"); }
-
 	static GameManager Scene() {
 		Start();
 		GameObject root = Root();
@@ -23,11 +20,12 @@ public class StoreTests : GameTest {
 	public void DailyRewardOnceADayCoinsForVipAndInstallRewardOnceEver() {
 		Start();
 		Assert.False(gs.giveDailyReward());
-		KeyValueStorage.SetValue("jallania.login_date", Day(-1));
+		Tester t = new GameObject("Tester").AddComponent<Tester>();
+		t.testRemoveSharedDate();
 		Start();
 		Assert.Equal(12, gs.potions);
 		gs.setVIP(true);
-		KeyValueStorage.SetValue("jallania.login_date", Day(-1));
+		t.testRemoveSharedDate();
 		Assert.True(gs.giveDailyReward());
 		Assert.Equal(100000, gs.coins);
 		Assert.Equal(12, gs.potions);
@@ -123,7 +121,8 @@ public class StoreTests : GameTest {
 		t.testShare();
 		Assert.Equal("", posted);
 		Assert.Equal(10000000, gs.coins);
-		KeyValueStorage.SetValue("jallania.fb_shared_date", Day(0));
+		SoomlaProfile.UpdateStory(Provider.FACEBOOK, "", "", "", "", "", "", "fbsharing");
+		Assert.True(gs.hasFBSharedToday());
 		t.testRemoveSharedDate();
 		Assert.False(gs.hasFBSharedToday());
 		Assert.True(gs.giveDailyReward());
