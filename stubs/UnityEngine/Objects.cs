@@ -70,9 +70,8 @@ namespace UnityEngine {
 
 		// Self first, then the children depth first; only active objects count.
 		public T GetComponentInChildren<T>() where T : Component {
-			List<T> found = new List<T>();
-			Collect(found);
-			return found.Count > 0 ? found[0] : null;
+			T[] found = GetComponentsInChildren<T>(false);
+			return found.Length > 0 ? found[0] : null;
 		}
 
 		// With includeInactive, hidden objects count too.
@@ -82,7 +81,7 @@ namespace UnityEngine {
 			return found.ToArray();
 		}
 
-		internal void Collect<T>(List<T> found, bool includeInactive = false) {
+		void Collect<T>(List<T> found, bool includeInactive) {
 			if (!includeInactive && !activeInHierarchy) return;
 			foreach (Component c in components) {
 				if (c is T t) found.Add(t);
@@ -129,9 +128,7 @@ namespace UnityEngine {
 		}
 
 		public T[] GetComponentsInChildren<T>() where T : Component {
-			List<T> found = new List<T>();
-			gameObject.Collect(found);
-			return found.ToArray();
+			return gameObject.GetComponentsInChildren<T>(false);
 		}
 
 		public T GetComponentInParent<T>() where T : Component {
