@@ -17,9 +17,9 @@ public class ResponsiveButton : MonoBehaviour, IPointerDownHandler, IPointerUpHa
 	
 	// Update is called once per frame
 	void Update () {
-		// A key press is forwarded as a submit to this button. ResetInputAxes keeps a held key
-		// from firing again on the same frame's input.
-		if(responseToKeyCode != 0 && Input.GetKey (responseToKeyCode)){
+		// A key press is forwarded once, in the frame the key goes down, as a submit to this button.
+		// ResetInputAxes keeps a held key from firing again on the same frame's input.
+		if(responseToKeyCode != 0 && Input.GetKeyDown (responseToKeyCode)){
 			Input.ResetInputAxes();
 			
 			PointerEventData data = new PointerEventData(EventSystem.current);

@@ -60,6 +60,7 @@ namespace UnityEngine {
 
 	public static class Mathf {
 		public static int Max(int a, int b) { return Math.Max(a, b); }
+		public static float Max(float a, float b) { return Math.Max(a, b); }
 		public static float Min(float a, float b) { return Math.Min(a, b); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
 	}
@@ -111,8 +112,10 @@ namespace UnityEngine {
 	}
 
 	public static class Input {
-		public static bool GetKey(KeyCode key) { return Host.keys.Contains(key); }
-		public static void ResetInputAxes() { Host.keys.Clear(); }
+		public static bool GetKey(KeyCode key) { return !Host.inputReset && Host.keys.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) { return !Host.inputReset && Host.keysDown.Contains(key); }
+		// As in Unity, input reads as released for the rest of this frame only.
+		public static void ResetInputAxes() { Host.inputReset = true; }
 	}
 
 	public class TextAsset : Object {

@@ -9,6 +9,9 @@ namespace UnityEngine {
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<GameObject> doomed = new List<GameObject>();
 		internal static HashSet<KeyCode> keys = new HashSet<KeyCode>();
+		// Keys pressed since the last frame, and whether ResetInputAxes has zeroed input for the rest of this frame.
+		internal static HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
+		internal static bool inputReset;
 		internal static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		internal static string levelToLoad;
 		internal static int frameCount;
@@ -42,6 +45,8 @@ namespace UnityEngine {
 			GameObject[] destroying = doomed.ToArray();
 			doomed.Clear();
 			foreach (GameObject go in destroying) DestroyNow(go);
+			keysDown.Clear();
+			inputReset = false;
 			if (levelToLoad != null) LoadLevel();
 		}
 
@@ -61,8 +66,9 @@ namespace UnityEngine {
 			return go;
 		}
 
+		// The key goes down in the next frame and stays held.
 		public static void Hold(KeyCode key) {
-			keys.Add(key);
+			if (keys.Add(key)) keysDown.Add(key);
 		}
 
 		// Clears every object, scene, key, address and PlayerPrefs, and starts simulated time and Random again.
@@ -77,6 +83,8 @@ namespace UnityEngine {
 			objects.Clear();
 			doomed.Clear();
 			keys.Clear();
+			keysDown.Clear();
+			inputReset = false;
 			scenes.Clear();
 			urls.Clear();
 			levelToLoad = Application.loadedLevelName = null;
