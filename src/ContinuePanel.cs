@@ -20,6 +20,7 @@ public class ContinuePanel : MonoBehaviour {
 	/// </summary>
 	void OnEnable() {
 		GameState.instance.gameStateUpdated += updateLabel;
+		updateLabel();
 	}
 
 	void OnDisable() {
