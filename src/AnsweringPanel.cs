@@ -6,6 +6,13 @@ public class AnsweringPanel : MonoBehaviour {
 	public Image character;
 	public Text response;
 	public Image answer;
+	// The response text the scene holds, kept so each call starts from it.
+	string responseText;
+
+	void Awake () {
+		responseText = this.response.text;
+	}
+
 	// Use this for initialization
 	void Start () {
 	
@@ -18,7 +25,7 @@ public class AnsweringPanel : MonoBehaviour {
 
 	public void show(FriendContact friend) {
 		this.gameObject.SetActive(true);
-		this.response.text = friend.char_name + QAController.instance.currentQuestion().Q + this.response.text;
+		this.response.text = friend.char_name + QAController.instance.currentQuestion().Q + responseText;
 		this.character.sprite = friend.character;
 		StartCoroutine(showAnswer(friend, QAController.instance.currentQuestion()));
 	}
