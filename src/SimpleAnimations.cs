@@ -66,9 +66,10 @@ public class SimpleAnimations : MonoBehaviour {
 		float s = fromY;
 		
 		while ((y - s) * direction > 0) {
-			s += direction * Time.deltaTime / duration;
-			s = Mathf.Min (s, 1);
-			t.localScale = new Vector3 (s, s, 1);
+			// duration is in seconds for the whole slide from fromY to y.
+			s += (y - fromY) * Time.deltaTime / duration;
+			s = direction > 0 ? Mathf.Min (s, y) : Mathf.Max (s, y);
+			t.localPosition = new Vector3 (t.localPosition.x, s, t.localPosition.z);
 			yield return null;
 		}
 	}
