@@ -57,14 +57,17 @@ public class AdMob {
 		bannerView.LoadAd(createAdRequest());
 	}
 	/// <summary>
-	/// Each call builds a fresh interstitial and drops the reference to the previous one without
-	/// destroying it.
+	/// Each call destroys the previous interstitial and builds a fresh one.
 	/// </summary>
 	private void RequestInterstitial()
 	{
 
 		string adUnitId = "YOUR_INTERSTITIAL_AD_UNIT_ID";
 		
+		// Clean up interstitial ad before creating a new one.
+		if (interstitial != null)
+			interstitial.Destroy();
+
 		// Create an interstitial.
 		interstitial = new InterstitialAd(adUnitId);
 		// Register for ad events.
@@ -171,9 +174,9 @@ public class AdMob {
 	public void HandleInterstitialClosed(object sender, System.EventArgs args)
 	{
 		Debug.Log("HandleInterstitialClosed event received and reload");
-		// An interstitial can be shown only once, so the same object is reloaded after closing to
+		// An interstitial can be shown only once, so a fresh one replaces it after closing to
 		// have the next ad ready.
-		interstitial.LoadAd(createAdRequest());
+		RequestInterstitial();
 	}
 	
 	public void HandleInterstitialLeftApplication(object sender, System.EventArgs args)

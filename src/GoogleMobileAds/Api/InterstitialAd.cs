@@ -20,5 +20,7 @@ namespace GoogleMobileAds.Api
         public bool IsLoaded() { return client.IsLoaded(); }
 
         public void Show() { client.ShowInterstitial(); }
+
+        public void Destroy() { client.DestroyInterstitial(); }
     }
 }
