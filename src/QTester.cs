@@ -118,7 +118,7 @@ public class QTester : MonoBehaviour {
 
 	public Question parseLine(string line)
 	{
-		// Field order is Q, A, B, C, D, LEVEL, ANS, with fields 0 to 3 as answers A to D and field
+		// Field order is A, B, C, D, Q, ANS, LEVEL, with fields 0 to 3 as answers A to D and field
 		// 4 as the question text; lines with fewer than 7 fields are rejected.
 		string[] tk = this.SplitCsvLine (line);
 		if (tk.Length < 7) 
