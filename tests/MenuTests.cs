@@ -219,9 +219,12 @@ public class MenuTests : GameTest {
 		SelfInactive st = Add<SelfInactive>(root, x => x.target = Child(root, "target"));
 		SimpleAnimations sa = Add<SimpleAnimations>(root, x => x.defaultAnimation = SimpleAnimations.Animation.ScaleIn);
 		CoinBoostPanel cb = Add<CoinBoostPanel>(root);
+		SimpleAnimations sl = Add<SimpleAnimations>(root);
+		sl.transform.localPosition = new Vector3(0, 100, 0);
 		root.SetActive(true);
 		Host.Frame();
 		Assert.Equal(0.05f, Scale(sa.gameObject), 3);
+		sl.playSlide(0);
 		rb.OnPointerDown(null);
 		off.OnPointerDown(null);
 		Assert.Equal(1.1f, Scale(rb.gameObject), 3);
@@ -233,10 +236,12 @@ public class MenuTests : GameTest {
 		Host.Frame();
 		Host.Frame();
 		Assert.Equal(1, clicks);
+		Assert.Equal(15, sl.transform.localPosition.y, 3);
 		Assert.Equal(new[] { 0.2f, -0.2f }, bg.Select(x => (float)System.Math.Round(x.GetComponent<RawImage>().uvRect.y, 3)));
 		Assert.Equal(54, r.transform.localEulerAngles.z, 3);
 		Host.Run(1.8f);
 		Assert.Equal(1, Scale(sa.gameObject));
+		Assert.Equal(new[] { 100f, 1f }, new[] { sl.transform.localPosition.y, Scale(sl.gameObject) });
 		Assert.True(si.gameObject.activeSelf);
 		Host.Run(0.1f);
 		Assert.False(si.gameObject.activeSelf);

@@ -62,6 +62,11 @@ public class QuizTests : GameTest {
 		qa.useContinue(false);
 		Assert.False(On(cp));
 		Assert.True(On(qa.certPanel));
+		gs.setVIP(false);
+		gs.setPotions(5);
+		cp.gameObject.SetActive(true);
+		Assert.True(On(cp.label));
+		Assert.Equal("5", cp.label.text);
 	}
 
 	[Fact]
@@ -70,7 +75,9 @@ public class QuizTests : GameTest {
 		CallPanel cp = qa.callPanel;
 		cp.answeringPanel.answer.gameObject.SetActive(false);
 		FriendContact f1 = Add<FriendContact>(cp.gameObject, f => f.friendId = 1);
-		FriendContact f5 = Add<FriendContact>(cp.gameObject, f => { f.friendId = 5; f.price = 100000; });
+		FriendContact f2 = Add<FriendContact>(cp.gameObject, f => { f.friendId = 2; f.char_name = "Ann"; });
+		FriendContact f5 = Add<FriendContact>(cp.gameObject, f => { f.friendId = 5; f.price = 100000; f.char_name = "Ben"; });
+		cp.answeringPanel.response.text = "?";
 		f5.coin.SetActive(true);
 		qa.useCall();
 		Assert.True(On(cp));
@@ -92,12 +99,14 @@ public class QuizTests : GameTest {
 		cp.prompt.onConfirm();
 		Assert.Equal(0, gs.coins);
 		Assert.False(f5.coin.activeSelf || On(cp.prompt));
+		f2.onClick();
 		f5.onClick();
 		Assert.True(cp.callingPanel.activeSelf);
 		Host.Run(4.9f);
 		Assert.False(On(cp.answeringPanel.answer));
 		Host.Run(0.1f);
 		Assert.True(On(cp.answeringPanel.answer));
+		Assert.Equal("Ben" + qa.currentQuestion().Q + "?", cp.answeringPanel.response.text);
 		Host.Run(1.9f);
 		Assert.False(On(qa.tipAnswer));
 		Host.Run(0.1f);
