@@ -112,7 +112,6 @@ namespace UnityEngine {
 	}
 
 	public static class Input {
-		public static bool GetKey(KeyCode key) { return !Host.inputReset && Host.keys.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return !Host.inputReset && Host.keysDown.Contains(key); }
 		// As in Unity, input reads as released for the rest of this frame only.
 		public static void ResetInputAxes() { Host.inputReset = true; }
