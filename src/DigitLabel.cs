@@ -18,7 +18,7 @@ public class DigitLabel : MonoBehaviour {
 	
 	// Use this for initialization
 	void Awake () {
-		updateLabel((decimal)defaultValue);
+		updateLabel(defaultValue);
 	}
 	
 	// Update is called once per frame
